@@ -1,0 +1,42 @@
+using System;
+using System.Diagnostics;
+using System.Security.Cryptography;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Navigation;
+using LORRAVIA.Core;
+
+using LORRAVIA.Core.Modes;
+using LORRAVIA.UserInterface;
+
+namespace LORRAVIA.Manufacturer.SupportLibraries
+{
+    public partial class SwellexCableStrandWindow : ModelessWindow
+    {
+        public SwellexCableStrandWindow(string support, SwellexSplitManufacturerLibraryViewModel viewModel) : base()
+        {
+            DataContext = viewModel;
+            // The view model is set up before InitializeComponent so bindings created by the XAML
+            // see initialized data.
+            viewModel.Initialize();
+            this.InitializeComponent();
+            this.Title = "Manufacturer Library - " + support;
+        }
+
+
+        private void Hyperlink_RequestNavigate(object sender, System.Windows.Navigation.RequestNavigateEventArgs e)
+        {
+            // The link is opened in the system's default handler for the URI, outside this window.
+            ProcessStartInfo sInfo = new ProcessStartInfo(e.Uri.AbsoluteUri);
+            Process.Start(sInfo);
+            // Marking the event handled stops WPF from also trying to navigate the hyperlink
+            // itself.
+            e.Handled = true;
+        }
+
+        private void WindowInitialized(object sender, RoutedEventArgs e)
+        {   
+            (DataContext as GeneralManufacturerLibraryViewModel).initialized = true;
+        }
+    }
+}
