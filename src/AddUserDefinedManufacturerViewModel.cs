@@ -1,4 +1,3 @@
-using DevExpress.Mvvm.Native;
 using LORRAVIA.GenericViewModel;
 using LORRAVIA.Unit;
 using LORRAVIA.UserInterface;

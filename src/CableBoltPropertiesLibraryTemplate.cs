@@ -1,4 +1,3 @@
-using LORRAVIA.Serialisation;
 using LORRAVIA.Unit;
 using System;
 

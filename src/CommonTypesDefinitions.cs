@@ -29,7 +29,7 @@ namespace LORRAVIA.Manufacturer.SupportLibraries
         public static string EMPTY_VALUE = "-";
         public static int COMMON_TYPE_SPLIT_NUMBER = 3;
         public static int CABLE_DESIGNATION_HEIGHT = 226;
-        public static string NONE_SELECTED = "None";
+        public const string NONE_SELECTED = "None";
         public static char TAB_SPLIT = '\t';
         /// <summary>
         /// True for null, EMPTY_VALUE or NONE_SELECTED. An empty string counts as a real value

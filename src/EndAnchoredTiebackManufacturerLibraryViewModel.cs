@@ -1,6 +1,5 @@
 using DevExpress.Mvvm;
 using LORRAVIA.GenericViewModel;
-using LORRAVIA.Infrastructure;
 using System;
 using System.Collections.Generic;
 using System.Linq;

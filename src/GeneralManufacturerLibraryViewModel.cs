@@ -201,7 +201,7 @@ namespace LORRAVIA.Manufacturer.SupportLibraries
         {
             // A new generator is built only when the anchor changed; the grid is regenerated every
             // call.
-            if (_propertyGenerator == null || _propertyGenerator._property != CurrentAnchor)
+            if (_propertyGenerator == null || _propertyGenerator.Property != CurrentAnchor)
             {
                 // RegenerateGrid is passed as a callback so the generator can rebuild the grid,
                 // which calls back into this method.
@@ -946,7 +946,7 @@ namespace LORRAVIA.Manufacturer.SupportLibraries
         }
         protected override LORRAVIAPropertySubDialogLauncher GetSubDialogLauncher()
         {
-            return new GeosyntheticPropertySubDialogLauncher(CurrentGeosynthetic, (_proj as Project)?.Units);
+            return new GeosyntheticPropertySubDialogLauncher(CurrentGeosynthetic, (_proj as Project)?.Units, null, _proj);
         }
     }
 }

@@ -1,12 +1,9 @@
-using LORRAVIAUserInterface.Tools.ManufacturerLibraries;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Forms;
-using ValroTro.Project.GPL;
-using ValroTro.Project.ANL;
 
 
 namespace LORRAVIA.Manufacturer.SupportLibraries

@@ -7,7 +7,6 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media.Imaging;
 using System.Windows.Media.TextFormatting;
-using DevExpress.Mvvm.Native;
 using LORRAVIA.UserInterface;
 
 namespace LORRAVIA.Manufacturer.SupportLibraries

@@ -4,9 +4,7 @@ using System.Security.Cryptography;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Navigation;
-using LORRAVIA.Core;
 
-using LORRAVIA.Core.Modes;
 using LORRAVIA.UserInterface;
 
 namespace LORRAVIA.Manufacturer.SupportLibraries

@@ -3,9 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
-using LORRAVIA.Core;
 
-using LORRAVIA.Core.Modes;
 using LORRAVIA.UserInterface;
 
 namespace LORRAVIA.Manufacturer.SupportLibraries
