@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using LORRAVIA;
 using LORRAVIA.Manufacturer.SupportLibraries;
@@ -22,6 +23,15 @@ namespace SupportManufacturerLibraries.Tests
         public static string Row(int length, Dictionary<int, string> columns)
         {
             return string.Join(";", Enumerable.Range(0, length).Select(i => columns.ContainsKey(i) ? columns[i] : "-"));
+        }
+
+        /// <summary>
+        /// The product rows of a catalogue shipped beside the module, without the header.
+        /// </summary>
+        public static string[] Shipped(string fileName)
+        {
+            string folder = Path.GetDirectoryName(typeof(CommonTypesDefinitions).Assembly.Location);
+            return File.ReadAllLines(Path.Combine(folder, "Data", fileName)).Skip(1).ToArray();
         }
 
         public static string ParawebRow(string guid, int connections, double strip)
