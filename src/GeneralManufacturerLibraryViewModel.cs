@@ -948,5 +948,12 @@ namespace LORRAVIA.Manufacturer.SupportLibraries
         {
             return new GeosyntheticPropertySubDialogLauncher(CurrentGeosynthetic, (_proj as Project)?.Units, null, _proj);
         }
+        protected override void OpenUserDefinedManufacturerDlg()
+        {
+            // The editor opens on the current type when it is a user-defined one.
+            string selected = CurrentGeosynthetic != null && CurrentGeosynthetic.user_defined ? common_type : string.Empty;
+            UserDefinedManufacturerWindow userDefinedWindow = new UserDefinedManufacturerWindow(new UserDefinedManufacturerViewModel(user_def_geo_col, _proj, selected));
+            userDefinedWindow.ShowDialog();
+        }
     }
 }

@@ -11,7 +11,7 @@ namespace LORRAVIA.Manufacturer.SupportLibraries
 {
     public partial class SwellexCableStrandWindow : ModelessWindow
     {
-        public SwellexCableStrandWindow(string support, SwellexSplitManufacturerLibraryViewModel viewModel) : base()
+        public SwellexCableStrandWindow(string support, GeneralManufacturerLibraryViewModel viewModel) : base()
         {
             DataContext = viewModel;
             // The view model is set up before InitializeComponent so bindings created by the XAML
@@ -30,6 +30,11 @@ namespace LORRAVIA.Manufacturer.SupportLibraries
             // Marking the event handled stops WPF from also trying to navigate the hyperlink
             // itself.
             e.Handled = true;
+        }
+
+        private void TreeView_SelectedItemChanged(object sender, RoutedPropertyChangedEventArgs<object> e)
+        {
+            (DataContext as GeneralManufacturerLibraryViewModel).selectedTreeItem = e.NewValue as ManufacturerTreeItem;
         }
 
         private void WindowInitialized(object sender, RoutedEventArgs e)
