@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using LORRAVIA;
 using LORRAVIA.Manufacturer.SupportLibraries;
@@ -71,6 +72,52 @@ namespace SupportManufacturerLibraries.Tests
             Assert.Equal(6122.551, paraweb.AllowableStrength);
             Assert.Equal(9183.826, paraweb.LongTermStrength);
             Assert.Equal(60.0, paraweb.Strip);
+        }
+
+        [Fact]
+        public void CatalogueTreesListTypesAndDesignationsAndFindProductsByThem()
+        {
+            Units si = TestRows.Of(Units.UnitSystem.SI);
+            CableBoltPropertiesCollection cables = TestRows.Filled<CableBoltPropertiesCollection, CableBoltPropertiesLibraryTemplate>(
+                TestRows.Shipped("Cable Bolt Properties.csv").Select(v => CableBoltPropertiesLibraryTemplate.fromCsv(v, si)));
+            EndAnchoredPropertiesCollection endAnchored = TestRows.Filled<EndAnchoredPropertiesCollection, EndAnchoredPropertiesLibraryTemplate>(
+                TestRows.Shipped("End Anchored Properties.csv").Select(v => EndAnchoredPropertiesLibraryTemplate.fromCsv(v, si)));
+            GroutedTiebackFullyBondedPropertiesCollection tiebacks = TestRows.Filled<GroutedTiebackFullyBondedPropertiesCollection, GroutedTiebackFullyBondedPropertiesLibraryTemplate>(
+                TestRows.Shipped("Grouted Tieback Properties.csv").Select(v => GroutedTiebackFullyBondedPropertiesLibraryTemplate.fromCsv(v, true, si)));
+            SwellexSplitPropertiesCollection splitSets = TestRows.Filled<SwellexSplitPropertiesCollection, SwellexSplitPropertiesLibraryTemplate>(
+                TestRows.Shipped("Split Set Properties.csv").Select(v => SwellexSplitPropertiesLibraryTemplate.fromCsv(v, false, si)));
+
+            Assert.Equal(new[] { "Plain Cable Bolt", "Bulbed Cable Bolt" }, cables.GetTypeList("Dywidag-Systems Int."));
+            Assert.Equal(new[] { "15.2 mm", "17.8 mm" }, cables.GetDesignationList("Dywidag-Systems Int.", "Bulbed Cable Bolt"));
+            Assert.Equal("cb000003", cables.GetGUID("Dywidag-Systems Int.", "Bulbed Cable Bolt", "17.8 mm"));
+            Assert.False(cables.GetGUIDExists("Dywidag-Systems Int.", "Bulbed Cable Bolt", "20 mm"));
+            Assert.Equal(new[] { "#6", "#8" }, endAnchored.GetDesignationList("Dywidag-Systems Int.", "Mechanical Rock Bolt"));
+            Assert.Equal("Mechanical Rock Bolt", endAnchored.GetType("ea000002"));
+            Assert.Equal("gt000003", tiebacks.GetGUID("Con-Tech Systems", "CTS Hot Rolled Thread Bar Grade 75", "#9"));
+            Assert.Equal("Con-Tech Systems", tiebacks.GetManufacturer("gt000003"));
+            Assert.Equal(new[] { "SS-39", "SS-46" }, splitSets.GetDesignationList("International Rollforms Inc", "Split Set"));
+            Assert.Equal("https://www.rollforms.com", splitSets.GetReferenceHyperlink("ss000002"));
+        }
+
+        [Fact]
+        public void ChoosingAPlateMovesTheSoilNailToThatNutAndPlateRow()
+        {
+            GroutedTiebackSoilNailPropertiesCollection nails = TestRows.Filled<GroutedTiebackSoilNailPropertiesCollection, GroutedTiebackSoilNailPropertiesLibraryTemplate>(
+                TestRows.Shipped("Soil Nail Properties (with Nut and Bearing Plate).csv").Select(v => GroutedTiebackSoilNailPropertiesLibraryTemplate.fromCsv(v, true, TestRows.Of(Units.UnitSystem.USCS))));
+            GroutedTiebackSoilNailPropertyViewModel nail = new GroutedTiebackSoilNailPropertyViewModel(nails.GetTemplate("sn000001"), nails);
+            int regenerated = 0;
+            List<DataGridDisplayProperty> rows = new LORRAVIAPropertyGenerator(nail, TestRows.Of(Units.UnitSystem.USCS), () => regenerated++, null, null, eLORRAVIAPropertyTreeFilters.AllAllowed)
+                .GenerateDataGrid().ToList();
+            DataGridDisplayProperty plates = rows.Single(r => r.Label == "Plate Type");
+
+            Assert.Equal(new[] { "None", "8 x 8 x 1 in Plate", "10 x 10 x 1 in Plate" }, plates.Items.Cast<NutPlateDisplayProperty>().Select(p => p.Name));
+            Assert.Equal("Hex Nut", ((NutPlateDisplayProperty)rows.Single(r => r.Label == "Nut Type").SelectedItem).Name);
+            plates.SelectedItem = plates.Items.Cast<NutPlateDisplayProperty>().Last();
+
+            Assert.Equal("sn000002", nail.GUID);
+            Assert.Equal(75.0, nail.PlateCapacity);
+            Assert.Equal(79.0, nail.NutCapacity);
+            Assert.Equal(1, regenerated);
         }
     }
 }

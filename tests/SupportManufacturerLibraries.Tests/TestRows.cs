@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using LORRAVIA;
 using LORRAVIA.Manufacturer.SupportLibraries;
 
@@ -32,6 +33,16 @@ namespace SupportManufacturerLibraries.Tests
         {
             string folder = Path.GetDirectoryName(typeof(CommonTypesDefinitions).Assembly.Location);
             return File.ReadAllLines(Path.Combine(folder, "Data", fileName)).Skip(1).ToArray();
+        }
+
+        /// <summary>
+        /// Fills a collection's private list the way its InitializeLibrary does.
+        /// </summary>
+        public static TCollection Filled<TCollection, TTemplate>(IEnumerable<TTemplate> templates) where TCollection : new()
+        {
+            TCollection collection = new TCollection();
+            typeof(TCollection).GetField("properties", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(collection, templates.ToList());
+            return collection;
         }
 
         public static string ParawebRow(string guid, int connections, double strip)
