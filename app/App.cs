@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Windows;
 using LORRAVIA.UserInterface;
 
 namespace LORRAVIA.Manufacturer.SupportLibraries.Start
@@ -23,8 +24,7 @@ namespace LORRAVIA.Manufacturer.SupportLibraries.Start
         {
             if (args.Length == 0 || !Libraries.Contains(args[0]))
             {
-                Console.Error.WriteLine("usage: ManufacturerLibraries LIBRARY [SI|METRIC|MIXED|USCS] [user-defined geosynthetic library CSV ...]");
-                Console.Error.WriteLine("LIBRARY: " + string.Join(", ", Libraries));
+                MessageBox.Show("usage: ManufacturerLibraries LIBRARY [SI|METRIC|MIXED|USCS] [user-defined geosynthetic library CSV ...]\n\nLIBRARY: " + string.Join(", ", Libraries));
                 return 2;
             }
 
