@@ -18,6 +18,7 @@ namespace LORRAVIA
         private readonly object _owner;
         private readonly MemberInfo _member;
         private readonly ListComboPropertyAttribute _listCombo;
+        private readonly MemberInfo _listComboTarget;
         private readonly Action _regenerate;
 
         public event PropertyChangedEventHandler PropertyChanged;
@@ -59,6 +60,7 @@ namespace LORRAVIA
             _listCombo = _member.GetCustomAttribute<ListComboPropertyAttribute>();
             if (_listCombo != null)
             {
+                _listComboTarget = FindMember(owner.GetType(), _listCombo.TargetProperty);
                 Items = Value as IEnumerable;
             }
             IsReadOnly = _member.GetCustomAttribute<ReadOnlyAttribute>()?.IsReadOnly == true || !IsWritable(_member);
@@ -103,14 +105,14 @@ namespace LORRAVIA
                 {
                     return null;
                 }
-                object current = GetMemberValue(_owner, FindMember(_owner.GetType(), _listCombo.TargetProperty));
+                object current = GetMemberValue(_owner, _listComboTarget);
                 return Items?.Cast<object>().FirstOrDefault(item => Equals(GetItemValue(item), current));
             }
             set
             {
                 if (IsListCombo && value != null)
                 {
-                    Write(FindMember(_owner.GetType(), _listCombo.TargetProperty), GetItemValue(value));
+                    Write(_listComboTarget, GetItemValue(value));
                 }
             }
         }
