@@ -214,11 +214,11 @@ namespace LORRAVIA.Manufacturer.SupportLibraries {
             Type = type;
 
             // CSV values are stored in US units and converted into the caller's unit system. For
-            // example, the STRESS value in column 17 is converted and then rounded to SIGFIGS
-            // digits.
+            // example, the tensile strength in column 17 (a force per length) is converted and
+            // then rounded to SIGFIGS digits.
             Units user_units = new Units();
             user_units.Unit_System = Units.UnitSystem.US;
-            double tmp = Units.SpecialConversions(double.Parse(tensileStrength), user_units, units, LORRAVIA.Unit.UnitType.STRESS, 3);
+            double tmp = Units.SpecialConversions(double.Parse(tensileStrength), user_units, units, LORRAVIA.Unit.UnitType.TENSILE, 3);
             TensileStrength = Math.Round(tmp, CommonTypesDefinitions.SIGFIGS);
 
             // An empty modulus becomes 0 rather than failing in double.Parse.

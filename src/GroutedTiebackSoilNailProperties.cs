@@ -6,11 +6,12 @@ using System.ComponentModel;
 namespace LORRAVIA.Manufacturer.SupportLibraries
 {
     /// <summary>
-    /// View model over one nut and plate combination. Changing PlateType re-resolves GUID, so the
-    /// capacities follow the selection.
+    /// View model over one nut and plate combination. Changing NutType or PlateType re-resolves
+    /// GUID, so the capacities follow the selection.
     /// </summary>
     public class GroutedTiebackSoilNailPropertyViewModel : GenericPropertiesLibraryTemplate, IRFCProperty
     {
+        private string _nutType;
         private string _plateType;
         private GroutedTiebackSoilNailPropertiesCollection _props;
 
@@ -65,7 +66,21 @@ namespace LORRAVIA.Manufacturer.SupportLibraries
         public string Capacity { get; private set; }
 
         [ResettingProperty]
-        public string NutType { get; set; }
+        public string NutType
+        {
+            get => _nutType; set
+            {
+                if (_nutType != value)
+                {
+                    _nutType = value;
+                    // The row with the new nut and the current plate; when that nut has no such
+                    // plate, the first row of this bar with the new nut.
+                    string plate = (_props?.GetGUIDExists(Manufacturer, Type, Designation, value, PlateType) ?? false) ? PlateType : CommonTypesDefinitions.NONE_SELECTED;
+                    GUID = _props?.GetGUID(Manufacturer, Type, Designation, value, plate);
+                    NotifyPropertyChanged(nameof(NutType));
+                }
+            }
+        }
 
         [DisplayProperty("Nut Capacity", "[0,inf)", UnitType.IMPERIALFORCE, nameof(NutCapacity))]
         public double NutCapacity 
@@ -117,9 +132,9 @@ namespace LORRAVIA.Manufacturer.SupportLibraries
             Capacity = other.Capacity;
             OuterDiameter = other.OuterDiameter;
             InnerDiameter = other.InnerDiameter;
-            NutType = other.NutType;
-            // This assigns the field directly, bypassing the setter, so construction keeps the
+            // These assign the fields directly, bypassing the setters, so construction keeps the
             // source GUID instead of looking it up again.
+            _nutType = other.NutType;
             _plateType = other.PlateType;
         }
         public override LORRAVIAPropertyTree buildTree(IStagedProject proj)

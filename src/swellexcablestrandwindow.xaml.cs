@@ -25,8 +25,13 @@ namespace LORRAVIA.Manufacturer.SupportLibraries
         private void Hyperlink_RequestNavigate(object sender, System.Windows.Navigation.RequestNavigateEventArgs e)
         {
             // The link is opened in the system's default handler for the URI, outside this window.
-            ProcessStartInfo sInfo = new ProcessStartInfo(e.Uri.AbsoluteUri);
-            Process.Start(sInfo);
+            // A link that is no absolute URI, such as the "-" of user-defined products, does
+            // nothing.
+            if (e.Uri.IsAbsoluteUri)
+            {
+                ProcessStartInfo sInfo = new ProcessStartInfo(e.Uri.AbsoluteUri);
+                Process.Start(sInfo);
+            }
             // Marking the event handled stops WPF from also trying to navigate the hyperlink
             // itself.
             e.Handled = true;

@@ -45,7 +45,7 @@ namespace SupportManufacturerLibraries.Tests
             Assert.Equal(351.41, nail.NutCapacity);
             Assert.Equal("-", nail.InnerDiameter);
             Assert.Equal("107.873", ((SwellexSplitPropertiesLibraryTemplate)products["Swellex Properties.csv"][0]).Capacity);
-            Assert.Equal(23649.018, ((GeosyntheticPropertiesLibraryTemplate)products["Geosynthetic Properties.csv"][0]).TensileStrength);
+            Assert.Equal(50.057, ((GeosyntheticPropertiesLibraryTemplate)products["Geosynthetic Properties.csv"][0]).TensileStrength);
         }
     }
 }

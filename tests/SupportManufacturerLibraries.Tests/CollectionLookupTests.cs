@@ -68,10 +68,12 @@ namespace SupportManufacturerLibraries.Tests
             FilledGeosyntheticCollection collection = new FilledGeosyntheticCollection(TestRows.Shipped("Geosynthetic Properties.csv"), si);
             GeosyntheticPropertyViewModel paraweb = new GeosyntheticPropertyViewModel(collection.GetTemplate(collection.GetGUID("Maccaferri", "Paraweb", "Paraweb 2S 30", 6)), collection);
 
-            Assert.Equal(14203.2, paraweb.TensileStrength);
-            Assert.Equal(6122.551, paraweb.AllowableStrength);
-            Assert.Equal(9183.826, paraweb.LongTermStrength);
+            Assert.Equal(30.063, paraweb.TensileStrength);
+            Assert.Equal(12.959, paraweb.AllowableStrength);
+            Assert.Equal(19.439, paraweb.LongTermStrength);
             Assert.Equal(60.0, paraweb.Strip);
+            paraweb.Connections = 5;
+            Assert.Equal(50.0, paraweb.Strip);
         }
 
         [Fact]
@@ -100,7 +102,7 @@ namespace SupportManufacturerLibraries.Tests
         }
 
         [Fact]
-        public void ChoosingAPlateMovesTheSoilNailToThatNutAndPlateRow()
+        public void ChoosingANutOrAPlateMovesTheSoilNailToThatRowOfTheSameBar()
         {
             GroutedTiebackSoilNailPropertiesCollection nails = TestRows.Filled<GroutedTiebackSoilNailPropertiesCollection, GroutedTiebackSoilNailPropertiesLibraryTemplate>(
                 TestRows.Shipped("Soil Nail Properties (with Nut and Bearing Plate).csv").Select(v => GroutedTiebackSoilNailPropertiesLibraryTemplate.fromCsv(v, true, TestRows.Of(Units.UnitSystem.USCS))));
@@ -109,15 +111,27 @@ namespace SupportManufacturerLibraries.Tests
             List<DataGridDisplayProperty> rows = new LORRAVIAPropertyGenerator(nail, TestRows.Of(Units.UnitSystem.USCS), () => regenerated++, null, null, eLORRAVIAPropertyTreeFilters.AllAllowed)
                 .GenerateDataGrid().ToList();
             DataGridDisplayProperty plates = rows.Single(r => r.Label == "Plate Type");
+            DataGridDisplayProperty nuts = rows.Single(r => r.Label == "Nut Type");
 
             Assert.Equal(new[] { "None", "8 x 8 x 1 in Plate", "10 x 10 x 1 in Plate" }, plates.Items.Cast<NutPlateDisplayProperty>().Select(p => p.Name));
-            Assert.Equal("Hex Nut", ((NutPlateDisplayProperty)rows.Single(r => r.Label == "Nut Type").SelectedItem).Name);
+            Assert.Equal("Hex Nut", ((NutPlateDisplayProperty)nuts.SelectedItem).Name);
+            nuts.SelectedItem = nuts.Items.Cast<NutPlateDisplayProperty>().Single(n => n.Name == "Spherical Hex Nut");
+
+            Assert.Equal("sn000003", nail.GUID);
+            Assert.Equal(90.0, nail.NutCapacity);
+
+            nuts.SelectedItem = nuts.Items.Cast<NutPlateDisplayProperty>().Single(n => n.Name == "Hex Nut");
             plates.SelectedItem = plates.Items.Cast<NutPlateDisplayProperty>().Last();
 
             Assert.Equal("sn000002", nail.GUID);
             Assert.Equal(75.0, nail.PlateCapacity);
             Assert.Equal(79.0, nail.NutCapacity);
-            Assert.Equal(1, regenerated);
+
+            // The spherical nut has no 10 x 10 plate, so the first row with that nut is taken.
+            nuts.SelectedItem = nuts.Items.Cast<NutPlateDisplayProperty>().Single(n => n.Name == "Spherical Hex Nut");
+
+            Assert.Equal("sn000003", nail.GUID);
+            Assert.Equal(4, regenerated);
         }
     }
 }
