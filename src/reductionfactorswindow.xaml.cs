@@ -577,9 +577,9 @@ namespace LORRAVIA.Manufacturer.SupportLibraries
         private void SecondImage_MouseDown(object sender, MouseEventArgs e)
         {
             Point mouse_pos = e.GetPosition(imageBox2);
-            // Clicks on the second image always set the additional factor, which recomputes
-            // CalcFactor.
-            FactorFS = hitboxes2.GetValue(mouse_pos);
+            // Clicks on the second image set the additional factor, which recomputes CalcFactor.
+            // A click outside every hitbox keeps the current value.
+            FactorFS = hitboxes2.WithinRange(mouse_pos) ? hitboxes2.GetValue(mouse_pos) : FactorFS;
         }
 
         /// <summary>
