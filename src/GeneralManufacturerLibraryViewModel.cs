@@ -952,8 +952,27 @@ namespace LORRAVIA.Manufacturer.SupportLibraries
         {
             // The editor opens on the current type when it is a user-defined one.
             string selected = CurrentGeosynthetic != null && CurrentGeosynthetic.user_defined ? common_type : string.Empty;
+            List<string> opened_filepaths = user_def_geo_col.GetFilepathList();
             UserDefinedManufacturerWindow userDefinedWindow = new UserDefinedManufacturerWindow(new UserDefinedManufacturerViewModel(user_def_geo_col, _proj, selected));
             userDefinedWindow.ShowDialog();
+            // The editor changes the libraries in place and only OK writes them, so after Cancel
+            // they are read again from the files they stood in when the editor opened.
+            if (!userDefinedWindow.ModelessResult)
+            {
+                user_def_geo_col = new UserDefinedGeosyntheticPropertiesCollection();
+                foreach (string filepath in opened_filepaths)
+                {
+                    user_def_geo_col.AddList(_units, filepath);
+                }
+            }
+            // The list and tree are built again on the libraries as they now stand. The current
+            // product is kept when it still exists; else the empty type resolves to the first.
+            if (!geo_col.CheckExists(common_type) && !user_def_geo_col.CheckExists(common_type))
+            {
+                common_type = string.Empty;
+            }
+            ManufacturerList.Clear();
+            Initialize();
         }
     }
 }

@@ -181,9 +181,19 @@ namespace LORRAVIA.Manufacturer.SupportLibraries {
 
         public string GetNextTypeName(string filepath, string manufacturer, string production_set)   {
             // The name is based on the current count. For example, with two types the suggestion
-            // is "Type 3". Existing names are not checked.
-            int next = GetTypeList(filepath, manufacturer, production_set).Count;
-            return $"Type {next + 1}";
+            // is "Type 3"; with only "Type 2" left it is "Type 3" too.
+            return GetNextFreeName("Type", GetTypeList(filepath, manufacturer, production_set));
+        }
+
+        /// <summary>
+        /// "prefix N" with N the count plus one, stepped on while that name is already taken.
+        /// </summary>
+        private static string GetNextFreeName(string prefix, List<string> current_list) {
+            int next = current_list.Count + 1;
+            while (current_list.Contains($"{prefix} {next}")) {
+                next++;
+            }
+            return $"{prefix} {next}";
         }
 
         public string GetNextTypeName(string filepath, string manufacturer, string production_set, string copy_type_name) {
@@ -250,13 +260,11 @@ namespace LORRAVIA.Manufacturer.SupportLibraries {
          public string GetNextSetName(string filepath, string manufacturer) {
             // The suggestion is the count plus one. For example, with one set the suggestion is
             // "Set 2".
-            int next = GetSetList(filepath, manufacturer).Count;
-            return $"Set {next + 1}";
+            return GetNextFreeName("Set", GetSetList(filepath, manufacturer));
         }
 
         public string GetNextManufacturerName(string filepath) {
-            int next = GetManufacturerList(filepath).Count;
-            return $"Manufacturer {next + 1}";
+            return GetNextFreeName("Manufacturer", GetManufacturerList(filepath));
         }
 
         //======================================================== Misc ========================================================

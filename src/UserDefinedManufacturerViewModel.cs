@@ -519,7 +519,8 @@ namespace LORRAVIA.Manufacturer.SupportLibraries
         }
         /// <summary>
         /// If removing the library leaves none, the user is asked to add one. Cancelling that
-        /// closes the dialog through OnOkay, which saves the remaining libraries first.
+        /// closes the dialog through OnOkay, which saves the remaining libraries first, and
+        /// nothing more is done.
         /// </summary>
         public void DeleteLibrary()
         {
@@ -530,6 +531,7 @@ namespace LORRAVIA.Manufacturer.SupportLibraries
                 if (bvr == false) //user exited the adding window
                 {
                     this.OnOkay(null);
+                    return;
                 }
             }
             LibraryList = new ObservableCollection<string>(geo_col.GetFilepathToNameDict().Values);
@@ -718,13 +720,11 @@ namespace LORRAVIA.Manufacturer.SupportLibraries
         }
 
         /// <summary>
-        /// The focus target is the first type in the set, read before removal. If the removed entry
-        /// was that first type, the stored GUID becomes stale.
+        /// The focus target is the first type left in the set, read after removal. When the set has
+        /// none left, it is the first type of the library that UpdateTreeItems picks.
         /// </summary>
         public void DeleteType()
         {
-            List<string> types = new List<string>(geo_col.GetTypeList(CurrentGeosynthetic.Filepath, CurrentGeosynthetic.Manufacturer, CurrentGeosynthetic.ProductionSet));
-            string filepath = geo_col.GetGUID(CurrentGeosynthetic.Filepath, CurrentGeosynthetic.Manufacturer, CurrentGeosynthetic.ProductionSet, types[0]);
             // The check counts the whole library, so the last entry of a set can be removed while
             // other sets remain.
             if (geo_col.GetNumGeotextilesAtFilepath(CurrentGeosynthetic.Filepath) == 1)
@@ -733,8 +733,10 @@ namespace LORRAVIA.Manufacturer.SupportLibraries
                 return;
             }
             geo_col.RemoveType(common_type);
+            List<string> types = new List<string>(geo_col.GetTypeList(CurrentGeosynthetic.Filepath, CurrentGeosynthetic.Manufacturer, CurrentGeosynthetic.ProductionSet));
+            string filepath = types.Any() ? geo_col.GetGUID(CurrentGeosynthetic.Filepath, CurrentGeosynthetic.Manufacturer, CurrentGeosynthetic.ProductionSet, types[0]) : null;
             UpdateTreeItems();
-            common_type = filepath;
+            common_type = filepath ?? common_type;
             CurrentGeosynthetic = geo_col.GetTemplate(common_type);
             RegenerateGrid();
             SelectCurrentNode();

@@ -69,5 +69,20 @@ namespace SupportManufacturerLibraries.Tests
             _library.RemoveType(GuidOf("Acme", "Set X", "Type 1"));
             Assert.Equal(new[] { "Type 2", "Type 1 (Copy)" }, _library.GetTypeList(_path, "Acme", "Set X"));
         }
+
+        [Fact]
+        public void NewNamesAfterARemovalAreNotOnesAlreadyTaken()
+        {
+            _library.RemoveType(GuidOf("Acme", "Set 1", "Type 1"));
+            Assert.Equal("Type 3", _library.GetNextTypeName(_path, "Acme", "Set 1"));
+
+            _library.AddGeotextile(new UserDefinedGeosyntheticPropertiesTemplate(_path, "Acme", "Set 2", "Type 1", 40, 1.1, 1.1, 1.1, 1.1));
+            _library.RemoveEntireProductionSet(_path, "Acme", "Set 1");
+            Assert.Equal("Set 3", _library.GetNextSetName(_path, "Acme"));
+
+            _library.AddGeotextile(new UserDefinedGeosyntheticPropertiesTemplate(_path, "Manufacturer 3", "Set 1", "Type 1", 40, 1.1, 1.1, 1.1, 1.1));
+            _library.RemoveEntireManufacturer(_path, "Acme");
+            Assert.Equal("Manufacturer 4", _library.GetNextManufacturerName(_path));
+        }
     }
 }
