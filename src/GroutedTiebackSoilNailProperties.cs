@@ -74,9 +74,11 @@ namespace LORRAVIA.Manufacturer.SupportLibraries
                 {
                     _nutType = value;
                     // The row with the new nut and the current plate; when that nut has no such
-                    // plate, the first row of this bar with the new nut.
-                    string plate = (_props?.GetGUIDExists(Manufacturer, Type, Designation, value, PlateType) ?? false) ? PlateType : CommonTypesDefinitions.NONE_SELECTED;
-                    GUID = _props?.GetGUID(Manufacturer, Type, Designation, value, plate);
+                    // plate, the first row of this bar with the new nut, whose plate is taken.
+                    bool keepsPlate = _props?.GetGUIDExists(Manufacturer, Type, Designation, value, PlateType) ?? false;
+                    GUID = _props?.GetGUID(Manufacturer, Type, Designation, value, keepsPlate ? PlateType : CommonTypesDefinitions.NONE_SELECTED);
+                    if (!keepsPlate)
+                        _plateType = _props?.GetTemplate(GUID)?.PlateType ?? _plateType;
                     NotifyPropertyChanged(nameof(NutType));
                 }
             }

@@ -131,6 +131,8 @@ namespace SupportManufacturerLibraries.Tests
             nuts.SelectedItem = nuts.Items.Cast<NutPlateDisplayProperty>().Single(n => n.Name == "Spherical Hex Nut");
 
             Assert.Equal("sn000003", nail.GUID);
+            Assert.Equal("8 x 8 x 1 in Plate", ((NutPlateDisplayProperty)new LORRAVIAPropertyGenerator(nail, TestRows.Of(Units.UnitSystem.USCS), null, null, null, eLORRAVIAPropertyTreeFilters.AllAllowed)
+                .GenerateDataGrid().Single(r => r.Label == "Plate Type").SelectedItem)?.Name);
             Assert.Equal(4, regenerated);
         }
     }
