@@ -950,6 +950,17 @@ namespace LORRAVIA.Manufacturer.SupportLibraries
         }
         protected override void OpenUserDefinedManufacturerDlg()
         {
+            // The editor needs a library, so with none left one is added first, as DeleteLibrary
+            // asks; cancelling that leaves everything as it was.
+            if (user_def_geo_col.GetNumGeotextiles() == 0)
+            {
+                AddUserDefinedManufacturerWindow addUserCustomGeo = new AddUserDefinedManufacturerWindow(new AddUserDefinedManufacturerViewModel(_units, user_def_geo_col));
+                addUserCustomGeo.ShowDialog();
+                if (!addUserCustomGeo.ModelessResult)
+                {
+                    return;
+                }
+            }
             // The editor opens on the current type when it is a user-defined one.
             string selected = CurrentGeosynthetic != null && CurrentGeosynthetic.user_defined ? common_type : string.Empty;
             List<string> opened_filepaths = user_def_geo_col.GetFilepathList();
