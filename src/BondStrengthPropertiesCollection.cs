@@ -15,7 +15,7 @@ namespace LORRAVIA.Manufacturer.SupportLibraries
 
 		/// <summary>
 		/// Reads the bundled "Bond Stress.csv", skipping its header row; rows with fewer than 4
-		/// fields become null entries.
+		/// fields are left out.
 		/// </summary>
 		public static bool InitializeLibrary()
 		{
@@ -31,7 +31,7 @@ namespace LORRAVIA.Manufacturer.SupportLibraries
 				properties = System.IO.File.ReadAllLines(file_path)
 					.Skip(1)
 					.Select(v => BondStrengthPropertiesLibraryTemplate.fromCsv(v))
-					.ToList();
+					.Where(p => p != null).ToList();
 			}
 			catch (System.IO.IOException exception)
 			{
@@ -75,8 +75,8 @@ namespace LORRAVIA.Manufacturer.SupportLibraries
 				materialList.Add(properties[i].Material);
 			}
 
-			// After removing duplicates the last material is dropped, but only when at least two
-			// remain, so a single material is always kept.
+			// After removing duplicates the last material, that of the file's closing source row,
+			// is dropped, but only when at least two remain, so a single material is always kept.
 			materialList = materialList.Distinct().ToList();
 			if (materialList.Count >= 2)
 			{

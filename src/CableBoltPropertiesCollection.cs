@@ -30,7 +30,7 @@ namespace LORRAVIA.Manufacturer.SupportLibraries
 				properties = System.IO.File.ReadAllLines(file_path)
 					.Skip(1)
 					.Select(v => CableBoltPropertiesLibraryTemplate.fromCsv(v, units))
-					.ToList();
+					.Where(p => p != null).ToList();
 			}
 			catch (System.IO.IOException exception)
 			{
@@ -46,8 +46,7 @@ namespace LORRAVIA.Manufacturer.SupportLibraries
 		public string GetGUID(string manufacturer, string type, string designation)
 		{
 			// With no matching entry, falls back to the first manufacturer, type and designation
-			// on offer and retries with those. If that row also has no GUID, the retry recurses
-			// again with the same values.
+			// on offer and takes that row's GUID.
 			string GUID = properties.Find(r => r.Manufacturer == manufacturer && r.Type == type && r.Designation == designation)?.GUID;
 
 			if (string.IsNullOrEmpty(GUID))
@@ -57,7 +56,7 @@ namespace LORRAVIA.Manufacturer.SupportLibraries
 				designation = GetDesignationList(manufacturer, type).FirstOrDefault();
 
 				if(!(manufacturer is null || type is null || designation is null))
-					return GetGUID(manufacturer, type, designation);
+					GUID = properties.Find(r => r.Manufacturer == manufacturer && r.Type == type && r.Designation == designation)?.GUID;
 			}
 
 			if (GUID is not null)

@@ -1,5 +1,6 @@
 using LORRAVIA.Unit;
 using System;
+using System.Globalization;
 
 namespace LORRAVIA.Manufacturer.SupportLibraries
 {
@@ -50,7 +51,7 @@ namespace LORRAVIA.Manufacturer.SupportLibraries
 			// Cannot not inlcuded empty value in csv
 			if (cableDiameter != CommonTypesDefinitions.EMPTY_VALUE)
 			{
-				double convertedCableDiameter = Math.Round(Units.SpecialConversions(double.Parse(cableDiameter),
+				double convertedCableDiameter = Math.Round(Units.SpecialConversions(double.Parse(cableDiameter, CultureInfo.InvariantCulture),
 				cableUnits, units, LORRAVIA.Unit.UnitType.CABLE_BOLT_DIAMETER), CommonTypesDefinitions.SIGFIGS);
 				CableDiameter = convertedCableDiameter.ToString();
 			}
@@ -63,7 +64,7 @@ namespace LORRAVIA.Manufacturer.SupportLibraries
             {
                 // The modulus column is scaled by 1,000,000 before conversion; e.g. a stored 200
                 // becomes 2e8 in SI.
-                double convertedCableModulus = Math.Round(Units.SpecialConversions(Convert.ToDouble(modulus) * 1000000,
+                double convertedCableModulus = Math.Round(Units.SpecialConversions(Convert.ToDouble(modulus, CultureInfo.InvariantCulture) * 1000000,
                 cableUnits, units, LORRAVIA.Unit.UnitType.MODULUS_SUPPORT), CommonTypesDefinitions.SIGFIGS);
                 CableModulus = convertedCableModulus.ToString();
             }
@@ -74,7 +75,7 @@ namespace LORRAVIA.Manufacturer.SupportLibraries
 
 			if (peak != CommonTypesDefinitions.EMPTY_VALUE)
 			{
-				double convertedCablePeak = Math.Round(Units.SpecialConversions(double.Parse(peak),
+				double convertedCablePeak = Math.Round(Units.SpecialConversions(double.Parse(peak, CultureInfo.InvariantCulture),
 				cableUnits, units, LORRAVIA.Unit.UnitType.BOLTCAPACITY), CommonTypesDefinitions.SIGFIGS);
 				CablePeak = convertedCablePeak.ToString();
 			}	
@@ -85,7 +86,7 @@ namespace LORRAVIA.Manufacturer.SupportLibraries
 
 			if (boreholeDiameter != CommonTypesDefinitions.EMPTY_VALUE)
 			{
-				double convertedBoreholeDiameter = Math.Round(Units.SpecialConversions(double.Parse(boreholeDiameter),
+				double convertedBoreholeDiameter = Math.Round(Units.SpecialConversions(double.Parse(boreholeDiameter, CultureInfo.InvariantCulture),
 				cableUnits, units, LORRAVIA.Unit.UnitType.CABLE_BOLT_DIAMETER), CommonTypesDefinitions.SIGFIGS);
 				BoreholeDiameter = convertedBoreholeDiameter.ToString();
 			}	

@@ -33,9 +33,8 @@ namespace LORRAVIA.Manufacturer.SupportLibraries
 
             try
             {
-                // Skip(1) drops the header row. Rows with too few fields become null entries,
-                // which is why lookups use ?. on the found property.
-                properties = File.ReadAllLines(filepath).Skip(1).Select(v => EndAnchoredPropertiesLibraryTemplate.fromCsv(v, units)).ToList();
+                // Skip(1) drops the header row. Rows with too few fields are left out.
+                properties = File.ReadAllLines(filepath).Skip(1).Select(v => EndAnchoredPropertiesLibraryTemplate.fromCsv(v, units)).Where(p => p != null).ToList();
             }
             catch (IOException ex)
             {
@@ -48,8 +47,8 @@ namespace LORRAVIA.Manufacturer.SupportLibraries
 
         /// <summary>
         /// Unknown or partial selections fall back to the first manufacturer, then its first type,
-        /// then its first designation. The recursion ends because that triple exists in the list.
-        /// If any step gives null, the result is string.Empty.
+        /// then its first designation, and take that row's GUID. If any step gives null, the
+        /// result is string.Empty.
         /// </summary>
         public string GetGUID(string manufacturer, string type, string designation)
         {
@@ -65,7 +64,7 @@ namespace LORRAVIA.Manufacturer.SupportLibraries
 
                 if (manufacturer != null && type != null && designation != null)
                 {
-                    return GetGUID(manufacturer, type, designation);
+                    guid = properties.Find(r => r.Manufacturer == manufacturer && r.Type == type && r.Designation == designation)?.GUID;
                 }
             }
 

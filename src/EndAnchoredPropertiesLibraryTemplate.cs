@@ -2,6 +2,7 @@ using LORRAVIA.GenericViewModel;
 using LORRAVIA.Unit;
 using System;
 using System.ComponentModel;
+using System.Globalization;
 
 namespace LORRAVIA.Manufacturer.SupportLibraries
 {
@@ -55,14 +56,14 @@ namespace LORRAVIA.Manufacturer.SupportLibraries
             this.Type = type;
             this.Designation = designation;
 
-            // The CSV values are taken to be in the USCS system; each one is converted from that
-            // system into the caller's units.
+            // The CSV values are in the SI system; each one is converted from that system into the
+            // caller's units.
             Units SI_units = new Units();
-            SI_units.Unit_System = Units.UnitSystem.USCS;
+            SI_units.Unit_System = Units.UnitSystem.SI;
 
             if (inner != CommonTypesDefinitions.EMPTY_VALUE)
             {
-                var newInner = Math.Round(Units.SpecialConversions(Double.Parse(inner), SI_units, units, UnitType.LENGTH, 3), CommonTypesDefinitions.SIGFIGS);
+                var newInner = Math.Round(Units.SpecialConversions(Double.Parse(inner, CultureInfo.InvariantCulture), SI_units, units, UnitType.LENGTH, 3), CommonTypesDefinitions.SIGFIGS);
                 this.InnerDiameter = newInner.ToString();
             }
             else
@@ -72,7 +73,7 @@ namespace LORRAVIA.Manufacturer.SupportLibraries
 
             if (outer != CommonTypesDefinitions.EMPTY_VALUE)
             {
-                var newOuter = Math.Round(Units.SpecialConversions(Double.Parse(outer), SI_units, units, UnitType.LENGTH, 3), CommonTypesDefinitions.SIGFIGS);
+                var newOuter = Math.Round(Units.SpecialConversions(Double.Parse(outer, CultureInfo.InvariantCulture), SI_units, units, UnitType.LENGTH, 3), CommonTypesDefinitions.SIGFIGS);
                 this.OuterDiameter = newOuter.ToString();
             }
             else
@@ -80,16 +81,22 @@ namespace LORRAVIA.Manufacturer.SupportLibraries
                 this.OuterDiameter = outer;
             }
 
-            // Has no EMPTY_VALUE check, unlike the diameters, so a "-" or non-numeric capacity
-            // makes Double.Parse throw and aborts the whole load.
-            var newAnchor = Math.Round(Units.SpecialConversions(Double.Parse(anchor), SI_units, units, UnitType.CAPACITY, 3), CommonTypesDefinitions.SIGFIGS);
-            this.AnchorCapacity = newAnchor.ToString();
+            // A "-" or blank capacity is kept as it is.
+            if (!CommonTypesDefinitions.isEmptyValueOrEmptyStringOrNull(anchor))
+            {
+                var newAnchor = Math.Round(Units.SpecialConversions(Double.Parse(anchor, CultureInfo.InvariantCulture), SI_units, units, UnitType.CAPACITY, 3), CommonTypesDefinitions.SIGFIGS);
+                this.AnchorCapacity = newAnchor.ToString();
+            }
+            else
+            {
+                this.AnchorCapacity = anchor;
+            }
 
             if (modulus != CommonTypesDefinitions.EMPTY_VALUE)
             {
-                // The CSV modulus is multiplied by 1,000,000 before conversion, e.g. 200 becomes
-                // 2e8.
-                var newModulus = Math.Round(Units.SpecialConversions(Convert.ToDouble(modulus) * 1000000, SI_units, units, UnitType.MODULUS, 3), CommonTypesDefinitions.SIGFIGS);
+                // The CSV modulus in GPa is multiplied by 1,000,000 before conversion, e.g. 200
+                // becomes 2e8 kPa.
+                var newModulus = Math.Round(Units.SpecialConversions(Convert.ToDouble(modulus, CultureInfo.InvariantCulture) * 1000000, SI_units, units, UnitType.MODULUS, 3), CommonTypesDefinitions.SIGFIGS);
                 this.BoltModulus = newModulus.ToString();
             }
             else

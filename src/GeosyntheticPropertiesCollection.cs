@@ -5,6 +5,7 @@ using System.Linq;
 using System.IO;
 using System.Reflection;
 using System.Windows;
+using System.Globalization;
 
 namespace LORRAVIA.Manufacturer.SupportLibraries {
     // These are specific to GeosyntheticPropertiesLibraryTemplate, if we want to make it generic we need to make
@@ -26,8 +27,8 @@ namespace LORRAVIA.Manufacturer.SupportLibraries {
             string csv_filepath = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), @"Data\Geosynthetic Properties.csv");           
             try {
                 // Skip(1) drops the header row. Rows with fewer than 32 fields come back from
-                // fromCsv as null and are kept in the list as they are.
-                properties = File.ReadAllLines(csv_filepath).Skip(1).Select(v => GeosyntheticPropertiesLibraryTemplate.fromCsv(v, units)).ToList();
+                // fromCsv as null and are left out.
+                properties = File.ReadAllLines(csv_filepath).Skip(1).Select(v => GeosyntheticPropertiesLibraryTemplate.fromCsv(v, units)).Where(p => p != null).ToList();
             } catch (IOException e) {
                 MessageBox.Show(e.Message);
                 return false;
@@ -50,10 +51,9 @@ namespace LORRAVIA.Manufacturer.SupportLibraries {
                 production_set = GetSetList(manufacturer).FirstOrDefault();
                 type = GetTypeList(manufacturer, production_set).FirstOrDefault();
                 if(manufacturer != null && type != null && production_set != null) { 
-                    // The retry passes no connection count, so an M_PARAWEB fallback matches only
-                    // entries with 4 connections. If nothing matches at all, the result is an
-                    // empty string, never null.
-                    return GetGUID(manufacturer, production_set, type);
+                    // The fallback takes the first entry of that type, whatever its connection
+                    // count. If nothing matches at all, the result is an empty string, never null.
+                    guid = properties.Find(r => r.Manufacturer == manufacturer && r.ProductionSet == production_set && r.Type == type)?.GUID;
                 }
             }
             return guid ?? String.Empty;
@@ -218,7 +218,7 @@ namespace LORRAVIA.Manufacturer.SupportLibraries {
             // then rounded to SIGFIGS digits.
             Units user_units = new Units();
             user_units.Unit_System = Units.UnitSystem.US;
-            double tmp = Units.SpecialConversions(double.Parse(tensileStrength), user_units, units, LORRAVIA.Unit.UnitType.TENSILE, 3);
+            double tmp = Units.SpecialConversions(double.Parse(tensileStrength, CultureInfo.InvariantCulture), user_units, units, LORRAVIA.Unit.UnitType.TENSILE, 3);
             TensileStrength = Math.Round(tmp, CommonTypesDefinitions.SIGFIGS);
 
             // An empty modulus becomes 0 rather than failing in double.Parse.
@@ -227,7 +227,7 @@ namespace LORRAVIA.Manufacturer.SupportLibraries {
                 TensileModulus = 0;
             } else
             {
-                tmp = Units.SpecialConversions(double.Parse(tensileModulus), user_units, units, LORRAVIA.Unit.UnitType.FORCE_per_LEN, 3);
+                tmp = Units.SpecialConversions(double.Parse(tensileModulus, CultureInfo.InvariantCulture), user_units, units, LORRAVIA.Unit.UnitType.FORCE_per_LEN, 3);
                 TensileModulus = Math.Round(tmp, CommonTypesDefinitions.SIGFIGS);
             }
 
@@ -238,25 +238,25 @@ namespace LORRAVIA.Manufacturer.SupportLibraries {
                 TensileStrengthResidual = tensileStrengthRes;
             }  else
             {
-                tmp = Units.SpecialConversions(double.Parse(tensileStrengthRes), user_units, units, LORRAVIA.Unit.UnitType.FORCE_per_LEN, 3);
+                tmp = Units.SpecialConversions(double.Parse(tensileStrengthRes, CultureInfo.InvariantCulture), user_units, units, LORRAVIA.Unit.UnitType.FORCE_per_LEN, 3);
                 TensileStrengthResidual = Math.Round(tmp, CommonTypesDefinitions.SIGFIGS).ToString();
             }
 
             // These four factors are required. An empty or non-numeric field throws
             // FormatException, which InitializeLibrary does not catch.
-            Creep = double.Parse(creep);
-            Installation = double.Parse(installation);
-            Deterioration = double.Parse(deterioration);
-            FactorOfSafety = double.Parse(factor_of_safety);
+            Creep = double.Parse(creep, CultureInfo.InvariantCulture);
+            Installation = double.Parse(installation, CultureInfo.InvariantCulture);
+            Deterioration = double.Parse(deterioration, CultureInfo.InvariantCulture);
+            FactorOfSafety = double.Parse(factor_of_safety, CultureInfo.InvariantCulture);
             Weather = 1.0;
             // EMPTY_VALUE maps to 0 here, but an empty string still reaches double.Parse. Only
             // Connections accepts both forms.
-            Chem = chemistry == CommonTypesDefinitions.EMPTY_VALUE ? 0 : double.Parse(chemistry);
-            Extrap = extrapolation == CommonTypesDefinitions.EMPTY_VALUE ? 0 : double.Parse(extrapolation);
+            Chem = chemistry == CommonTypesDefinitions.EMPTY_VALUE ? 0 : double.Parse(chemistry, CultureInfo.InvariantCulture);
+            Extrap = extrapolation == CommonTypesDefinitions.EMPTY_VALUE ? 0 : double.Parse(extrapolation, CultureInfo.InvariantCulture);
             // Connections defaults to 4, the same default GetGUID uses. short.Parse limits the
             // field to the Int16 range and throws outside it.
             Connections = (connections == CommonTypesDefinitions.EMPTY_VALUE || connections == String.Empty) ? 4 : short.Parse(connections);
-            Strip = strip_coverage == CommonTypesDefinitions.EMPTY_VALUE ? 0 : double.Parse(strip_coverage);
+            Strip = strip_coverage == CommonTypesDefinitions.EMPTY_VALUE ? 0 : double.Parse(strip_coverage, CultureInfo.InvariantCulture);
             ReferenceHyperlink = reference_hyperlink;
         }                                       
 

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 namespace LORRAVIA.Manufacturer.SupportLibraries
 {
@@ -68,11 +69,11 @@ namespace LORRAVIA.Manufacturer.SupportLibraries
                 // the whole line with null instead of throwing.
                 for (int i = 3; i < 8; ++i)
                 {
-                    if (!double.TryParse(parts[i], out _))
+                    if (!double.TryParse(parts[i], NumberStyles.Float, CultureInfo.InvariantCulture, out _))
                         return null;
                 }
 
-                return new UserDefinedGeosyntheticPropertiesTemplate(path, parts[0], parts[1], parts[2], double.Parse(parts[3]), double.Parse(parts[4]), double.Parse(parts[5]), double.Parse(parts[6]), double.Parse(parts[7]));
+                return new UserDefinedGeosyntheticPropertiesTemplate(path, parts[0], parts[1], parts[2], double.Parse(parts[3], CultureInfo.InvariantCulture), double.Parse(parts[4], CultureInfo.InvariantCulture), double.Parse(parts[5], CultureInfo.InvariantCulture), double.Parse(parts[6], CultureInfo.InvariantCulture), double.Parse(parts[7], CultureInfo.InvariantCulture));
             }
             return null;
         }

@@ -32,8 +32,8 @@ namespace LORRAVIA.Manufacturer.SupportLibraries
             try
             {
                 // The first line is a header and is skipped. fromCsv returns null for lines that
-                // have too few fields, so the list can contain null entries.
-                properties = File.ReadAllLines(path).Skip(1).Select(v => GroutedTiebackFullyBondedPropertiesLibraryTemplate.fromCsv(v, is_tieback, units)).ToList();
+                // have too few fields, and those are left out.
+                properties = File.ReadAllLines(path).Skip(1).Select(v => GroutedTiebackFullyBondedPropertiesLibraryTemplate.fromCsv(v, is_tieback, units)).Where(p => p != null).ToList();
             }
             catch (IOException e)
             {
@@ -60,10 +60,10 @@ namespace LORRAVIA.Manufacturer.SupportLibraries
                 type = GetTypeList(manufacturer).FirstOrDefault();
                 designation = GetDesignationList(manufacturer, type).FirstOrDefault();
 
-                // The recursion only runs with values taken from the list, so it finds a match; an
-                // empty list returns an empty string.
+                // The fallback values are taken from the list, so they name a row; an empty list
+                // returns an empty string.
                 if (manufacturer != null && type != null && designation != null)
-                    return GetGUID(manufacturer, type, designation);
+                    guid = properties.Find(r => r.Manufacturer == manufacturer && r.Type == type && r.Designation == designation)?.GUID;
             }
 
             // Callers get an empty string, never null.

@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Globalization;
 
 namespace LORRAVIA.Manufacturer.SupportLibraries
 {
@@ -56,9 +57,8 @@ namespace LORRAVIA.Manufacturer.SupportLibraries
             // failing the parse.
             if (boltDiameter != CommonTypesDefinitions.EMPTY_VALUE)
             {
-                // Parsing uses the current culture, so the data file's decimal format must match
-                // it.
-                double db = Math.Round(Units.SpecialConversions(Double.Parse(boltDiameter), wholeArea, units, Unit.UnitType.DETAILED_DIMENSION, 3), CommonTypesDefinitions.SIGFIGS);
+                // The data file's decimals are read with a dot whatever the machine's culture.
+                double db = Math.Round(Units.SpecialConversions(Double.Parse(boltDiameter, CultureInfo.InvariantCulture), wholeArea, units, Unit.UnitType.DETAILED_DIMENSION, 3), CommonTypesDefinitions.SIGFIGS);
                 this.BoltDiameter = db.ToString();
             }
             else
@@ -68,7 +68,7 @@ namespace LORRAVIA.Manufacturer.SupportLibraries
             {
                 // The file value is multiplied by 1,000,000 before conversion, e.g. 29 becomes
                 // 29,000,000 in the base pressure unit.
-                double mod = Math.Round(Units.SpecialConversions(Convert.ToDouble(modulus) * 1000000, wholeArea, units, Unit.UnitType.PRESSURE, 3), CommonTypesDefinitions.SIGFIGS);
+                double mod = Math.Round(Units.SpecialConversions(Convert.ToDouble(modulus, CultureInfo.InvariantCulture) * 1000000, wholeArea, units, Unit.UnitType.PRESSURE, 3), CommonTypesDefinitions.SIGFIGS);
                 this.BoltModulus = mod.ToString();
             }
             else
@@ -76,7 +76,7 @@ namespace LORRAVIA.Manufacturer.SupportLibraries
 
             if(capacity != CommonTypesDefinitions.EMPTY_VALUE)
             {
-                double cap = Math.Round(Units.SpecialConversions(Double.Parse(capacity), wholeArea, units, Unit.UnitType.FORCE_SHORT, 3), CommonTypesDefinitions.SIGFIGS);
+                double cap = Math.Round(Units.SpecialConversions(Double.Parse(capacity, CultureInfo.InvariantCulture), wholeArea, units, Unit.UnitType.FORCE_SHORT, 3), CommonTypesDefinitions.SIGFIGS);
                 this.Capacity = cap.ToString();
             }
             else

@@ -395,18 +395,18 @@ namespace LORRAVIA.Manufacturer.SupportLibraries
                 List<ManufacturerTreeItem> designationList = new List<ManufacturerTreeItem>();
                 foreach (var designation in new List<string>(propertyCol.GetDesignationList(SelectedManufacturer.ItemText, type)))
                 {
-                    var nutList = new List<string>(propertyCol.GetNutTypeList(type, designation));
+                    var nutList = new List<string>(propertyCol.GetNutTypeList(SelectedManufacturer.ItemText, type, designation));
                     var nut = getFirstNotNoneItem(nutList);
                     // The plate options depend on the nut chosen just above, so the nut has to be
                     // picked first.
-                    var plateList = new List<string>(propertyCol.GetPlateTypeList(designation, nut));
+                    var plateList = new List<string>(propertyCol.GetPlateTypeList(SelectedManufacturer.ItemText, type, designation, nut));
                     var plate = getFirstNotNoneItem(plateList);
 
                     // When this designation is the one in the current template, its own nut and
                     // plate replace the defaults picked above. That way the leaf's GUID, and the
                     // anchor made from it on the first pass, point at the saved nut/plate variant
                     // rather than the first available one.
-                    if (t != null && t.Designation == designation && t.Manufacturer == SelectedManufacturer.ItemText)
+                    if (t != null && t.Designation == designation && t.Type == type && t.Manufacturer == SelectedManufacturer.ItemText)
                     {
                         // get the GUID corresponding to the current nut/plate if it should exist
                         nut = t.NutType;

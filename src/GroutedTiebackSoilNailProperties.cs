@@ -23,7 +23,7 @@ namespace LORRAVIA.Manufacturer.SupportLibraries
             {
                 List<NutPlateDisplayProperty> list = new List<NutPlateDisplayProperty>();
                 // This assumes _props is set; if it is null, the foreach throws on the null list.
-                foreach (string n in _props?.GetNutTypeList(Type, Designation))
+                foreach (string n in _props?.GetNutTypeList(Manufacturer, Type, Designation))
                 {
                     list.Add(new NutPlateDisplayProperty(n));
                 }
@@ -41,7 +41,7 @@ namespace LORRAVIA.Manufacturer.SupportLibraries
                 List<NutPlateDisplayProperty> list = new List<NutPlateDisplayProperty>();
                 // Plates are filtered by the current NutType, so this list depends on the nut
                 // chosen first.
-                foreach (string pl in _props?.GetPlateTypeList(Designation, NutType))
+                foreach (string pl in _props?.GetPlateTypeList(Manufacturer, Type, Designation, NutType))
                 {
                     list.Add(new NutPlateDisplayProperty(pl));
                 }

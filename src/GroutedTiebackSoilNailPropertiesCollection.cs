@@ -47,9 +47,12 @@ namespace LORRAVIA.Manufacturer.SupportLibraries
             // row for that bar matches.
             var property = properties.Find(r => ((r.Manufacturer == manufacturer) && (r.Type == type) && (r.Designation == designation) && (r.NutType == nut_type || CommonTypesDefinitions.isEmptyValueOrNull(nut_type)) && (r.PlateType == plate_type || CommonTypesDefinitions.isEmptyValueOrNull(plate_type))))?.GUID;
 
-            // When no row matches, the lookup falls back to the first manufacturer, type and
-            // designation with wildcard nut and plate. Because that first set comes from existing
-            // rows, the second call normally finds a match.
+            // When no row of this bar has that nut and plate, its first row is taken.
+            if (string.IsNullOrEmpty(property))
+                property = properties.Find(r => r.Manufacturer == manufacturer && r.Type == type && r.Designation == designation)?.GUID;
+
+            // When the bar is unknown, the lookup falls back to the first manufacturer, type and
+            // designation with wildcard nut and plate, which come from existing rows.
             if (string.IsNullOrEmpty(property))
             {
                 //The default manufacturer, type, and designation
@@ -58,7 +61,7 @@ namespace LORRAVIA.Manufacturer.SupportLibraries
                 designation = GetDesignationList(manufacturer, type).FirstOrDefault();
 
                 if (manufacturer != null && type != null && designation != null)
-                    return GetGUID(manufacturer, type, designation);
+                    property = properties.Find(r => r.Manufacturer == manufacturer && r.Type == type && r.Designation == designation)?.GUID;
             }
 
             // Returns an empty string when the catalogue has no usable rows.
@@ -134,41 +137,38 @@ namespace LORRAVIA.Manufacturer.SupportLibraries
             return properties.Where(p => p.Manufacturer == manufacturer && p.Type == type).ToList().Select(prop => prop.Designation).Distinct().ToList();
         }
 
-        public List<string> GetNutTypeList(string type, string designation)
+        public List<string> GetNutTypeList(string manufacturer, string type, string designation)
         {
             // NONE_SELECTED always comes first, so the combo box always offers "no nut".
             List<string> nutList = new List<string>
             {
                 CommonTypesDefinitions.NONE_SELECTED
             };
-            // This filters by type and designation but not by manufacturer, so nuts from any
-            // manufacturer that share both values are listed.
-            nutList.AddRange(properties.Where(p => p.Designation == designation && p.Type == type).ToList().Select(prop => prop.NutType).ToList());
+            nutList.AddRange(properties.Where(p => p.Manufacturer == manufacturer && p.Designation == designation && p.Type == type).ToList().Select(prop => prop.NutType).ToList());
 
             return nutList.Distinct().ToList();
         }
 
-        public List<string> GetPlateTypeList(string designation, string nutType)
+        public List<string> GetPlateTypeList(string manufacturer, string type, string designation, string nutType)
         {
             List<string> plateList = new List<string>
             {
                 CommonTypesDefinitions.NONE_SELECTED
             };
-            // This filters by designation and nut, ignoring type and manufacturer.
-            plateList.AddRange(properties.Where(p => p.Designation == designation && p.NutType == nutType).ToList().Select(prop => prop.PlateType).ToList());
+            plateList.AddRange(properties.Where(p => p.Manufacturer == manufacturer && p.Type == type && p.Designation == designation && p.NutType == nutType).ToList().Select(prop => prop.PlateType).ToList());
 
             return plateList.Distinct().ToList();
         }
 
         public double GetNutCapacity(string guid)
         {
-            // Find returns null for an unknown GUID, and reading NutCapacity then throws.
-            return properties.Find(r => r.GUID == guid).NutCapacity;
+            // An unknown GUID has no capacity.
+            return properties.Find(r => r.GUID == guid)?.NutCapacity ?? 0.0;
         }
 
         public double GetPlateCapacity(string guid)
         {
-            return properties.Find(r => r.GUID == guid).PlateCapacity;
+            return properties.Find(r => r.GUID == guid)?.PlateCapacity ?? 0.0;
         }
 
         public override string GetReference(string guid)

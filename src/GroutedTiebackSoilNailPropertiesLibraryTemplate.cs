@@ -1,5 +1,6 @@
 using LORRAVIA.Unit;
 using System;
+using System.Globalization;
 
 namespace LORRAVIA.Manufacturer.SupportLibraries
 {
@@ -51,7 +52,7 @@ namespace LORRAVIA.Manufacturer.SupportLibraries
             // text must parse, or double.Parse throws.
             if (!CommonTypesDefinitions.isEmptyValueOrEmptyStringOrNull(outerDiameter))
             {
-                double d = Units.SpecialConversions(double.Parse(outerDiameter), sourceunits, units, UnitType.SHORT_INCHES, 3);
+                double d = Units.SpecialConversions(double.Parse(outerDiameter, CultureInfo.InvariantCulture), sourceunits, units, UnitType.SHORT_INCHES, 3);
                 double outerdia = Math.Round(d, CommonTypesDefinitions.SIGFIGS);
                 OuterDiameter = outerdia.ToString();
             }
@@ -59,7 +60,7 @@ namespace LORRAVIA.Manufacturer.SupportLibraries
                 OuterDiameter = outerDiameter;
             if (!CommonTypesDefinitions.isEmptyValueOrEmptyStringOrNull(innerDiameter))
             {
-                double d = Units.SpecialConversions(double.Parse(innerDiameter), sourceunits, units, UnitType.SHORT_INCHES, 3);
+                double d = Units.SpecialConversions(double.Parse(innerDiameter, CultureInfo.InvariantCulture), sourceunits, units, UnitType.SHORT_INCHES, 3);
                 double innerdia = Math.Round(d, CommonTypesDefinitions.SIGFIGS);
                 InnerDiameter = innerdia.ToString();
             }
@@ -67,7 +68,7 @@ namespace LORRAVIA.Manufacturer.SupportLibraries
                 InnerDiameter = innerDiameter;
             if (!CommonTypesDefinitions.isEmptyValueOrEmptyStringOrNull(capacity))
             {
-                double d = Units.SpecialConversions(double.Parse(capacity), sourceunits, units, UnitType.IMPERIALFORCE, 3);
+                double d = Units.SpecialConversions(double.Parse(capacity, CultureInfo.InvariantCulture), sourceunits, units, UnitType.IMPERIALFORCE, 3);
                 double cap = Math.Round(d, CommonTypesDefinitions.SIGFIGS);
 
                 Capacity = cap.ToString();
@@ -80,7 +81,7 @@ namespace LORRAVIA.Manufacturer.SupportLibraries
 
             if (!CommonTypesDefinitions.isEmptyValueOrEmptyStringOrNull(nutCapacity))
             {
-                double nut_size = Units.SpecialConversions(double.Parse(nutCapacity), sourceunits, units, UnitType.IMPERIALFORCE, 3);
+                double nut_size = Units.SpecialConversions(double.Parse(nutCapacity, CultureInfo.InvariantCulture), sourceunits, units, UnitType.IMPERIALFORCE, 3);
                 NutCapacity = Math.Round(nut_size, CommonTypesDefinitions.SIGFIGS);
             }
             else
@@ -88,7 +89,7 @@ namespace LORRAVIA.Manufacturer.SupportLibraries
 
             if (!CommonTypesDefinitions.isEmptyValueOrEmptyStringOrNull(plateCapacity))
             {
-                double plate_size = Units.SpecialConversions(double.Parse(plateCapacity), sourceunits, units, UnitType.IMPERIALFORCE, 3);
+                double plate_size = Units.SpecialConversions(double.Parse(plateCapacity, CultureInfo.InvariantCulture), sourceunits, units, UnitType.IMPERIALFORCE, 3);
                 PlateCapacity = Math.Round(plate_size, CommonTypesDefinitions.SIGFIGS);
             }
             else

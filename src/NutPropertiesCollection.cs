@@ -26,12 +26,11 @@ namespace LORRAVIA.Manufacturer.SupportLibraries
 
 			try
 			{
-				// The first line is a header row. Lines with fewer than 12 fields become null
-				// entries in the list.
+				// The first line is a header row. Lines with fewer than 12 fields are left out.
 				properties = System.IO.File.ReadAllLines(file_path)
 					.Skip(1)
 					.Select(v => NutPropertiesLibraryTemplate.fromCsv(v))
-					.ToList();
+					.Where(p => p != null).ToList();
 			}
 			catch (System.IO.IOException exception)
 			{
@@ -69,9 +68,10 @@ namespace LORRAVIA.Manufacturer.SupportLibraries
 			{
 				manuList.Add(properties[i].Manufacturer);
 			}
-			// The last collected manufacturer is dropped before duplicates are removed; this
-			// throws when the list is empty.
-			manuList.RemoveAt(manuList.Count - 1);
+			// The last collected manufacturer, that of the file's closing note row, is dropped
+			// before duplicates are removed; an empty catalogue gives an empty list.
+			if (manuList.Count > 0)
+				manuList.RemoveAt(manuList.Count - 1);
 			return manuList.Distinct().ToList();
 		}
 

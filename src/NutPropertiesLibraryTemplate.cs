@@ -33,7 +33,7 @@ namespace LORRAVIA.Manufacturer.SupportLibraries
         public static NutPropertiesLibraryTemplate fromCsv(string line)
         {
             string[] values = line.Split(CommonTypesDefinitions.CSVSPLIT);
-            // Short rows yield null rather than throwing, so callers must expect null entries.
+            // Short rows yield null rather than throwing; the collection leaves them out.
             if (values.Length >= 12)
             {
                 return new NutPropertiesLibraryTemplate(values[0], values[1], values[2], values[4], values[5], values[6], values[7], values[11]);

@@ -33,7 +33,7 @@ namespace LORRAVIA.Manufacturer.SupportLibraries
                 // Import bond strengths from .csv file
                 properties = File.ReadAllLines(path)
                                      .Skip(1)
-                                     .Select(v => SplitBondPropertiesLibraryTemplate.fromCsv(v)).ToList();
+                                     .Select(v => SplitBondPropertiesLibraryTemplate.fromCsv(v)).Where(p => p != null).ToList();
             }
             catch (IOException exception)
             {

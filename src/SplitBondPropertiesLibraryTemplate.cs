@@ -23,7 +23,7 @@ namespace LORRAVIA.Manufacturer.SupportLibraries
             // strength.
             var values = line.Split(CommonTypesDefinitions.CSVSPLIT);
 
-            // Rows with fewer than four fields give null, and that null stays in the list.
+            // Rows with fewer than four fields give null, which the collection leaves out.
             if (values.Length >= 4)
             {
                 return new SplitBondPropertiesLibraryTemplate(

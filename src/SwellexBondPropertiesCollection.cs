@@ -29,7 +29,7 @@ namespace LORRAVIA.Manufacturer.SupportLibraries
                 // Import bond properties from .csv file
                 properties = File.ReadAllLines(path)
                                      .Skip(1)
-                                     .Select(v => SwellexBondPropertiesLibraryTemplate.fromCsv(v)).ToList();
+                                     .Select(v => SwellexBondPropertiesLibraryTemplate.fromCsv(v)).Where(p => p != null).ToList();
             }
             catch (IOException exception)
             {

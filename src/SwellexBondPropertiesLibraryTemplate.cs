@@ -1,5 +1,6 @@
 using System;
 using System.Windows;
+using System.Globalization;
 
 namespace LORRAVIA.Manufacturer.SupportLibraries
 {
@@ -16,14 +17,13 @@ namespace LORRAVIA.Manufacturer.SupportLibraries
         {
             RockType = rockType;
             Type = type;
-            // double.Parse uses the current culture, so decimal separators in the file must match
-            // the machine's culture.
-            double strengthD = double.Parse(strength);
+            // The file's decimals are read with a dot whatever the machine's culture.
+            double strengthD = double.Parse(strength, CultureInfo.InvariantCulture);
             // Scaled by 1e3, e.g. a file value of 0.12 becomes "120".
             strengthD *= 1e3; // to convert to kN/m
             Strength = strengthD.ToString();
 
-            double stiffnessD = double.Parse(stiffness);
+            double stiffnessD = double.Parse(stiffness, CultureInfo.InvariantCulture);
             // Same 1e3 scale, e.g. 2.5 becomes "2500".
             stiffnessD *= 1e3; // to convert to kN/m
             BondShearStiffness = stiffnessD.ToString();
@@ -33,7 +33,7 @@ namespace LORRAVIA.Manufacturer.SupportLibraries
         {
             var values = line.Split(CommonTypesDefinitions.CSVSPLIT);
 
-            // Short rows give null, which stays in the list.
+            // Short rows give null, which the collection leaves out.
             if (values.Length >= 4)
             {
                 return new SwellexBondPropertiesLibraryTemplate(

@@ -44,7 +44,7 @@ namespace LORRAVIA.Manufacturer.SupportLibraries
                                          v,
                                          is_swellex,
                                          units
-                                         )).ToList();
+                                         )).Where(p => p != null).ToList();
             }
             catch (IOException exception)
             {
@@ -73,9 +73,12 @@ namespace LORRAVIA.Manufacturer.SupportLibraries
                 // If the list is empty the fallback is skipped and an empty string is returned.
                 if (manufacturer != null && type != null && designation != null)
                 {
-                    // The fallback names come from the catalogue, so this call normally matches at
-                    // once.
-                    return GetGUID(manufacturer, type, designation);
+                    // The fallback names come from the catalogue, so they name a row.
+                    rtnVal = properties.Find(r =>
+                        r.Manufacturer == manufacturer &&
+                        r.Type == type &&
+                        r.Designation == designation
+                    )?.GUID;
                 }
             }
 

@@ -2,6 +2,7 @@ using LORRAVIA.Unit;
 using System;
 using System.ComponentModel;
 using System.Runtime.Remoting.Channels;
+using System.Globalization;
 
 namespace LORRAVIA.Manufacturer.SupportLibraries
 { 
@@ -70,7 +71,7 @@ namespace LORRAVIA.Manufacturer.SupportLibraries
 
             if (tributaryArea != CommonTypesDefinitions.EMPTY_VALUE)
             {
-                double temp = Math.Round(Units.SpecialConversions(double.Parse(tributaryArea), 
+                double temp = Math.Round(Units.SpecialConversions(double.Parse(tributaryArea, CultureInfo.InvariantCulture), 
                     csv_units, units, UnitType.Area, 3), CommonTypesDefinitions.SIGFIGS);
                 this.TributaryArea = temp.ToString();
             }
@@ -84,7 +85,7 @@ namespace LORRAVIA.Manufacturer.SupportLibraries
                 // The modulus column is multiplied by 1000 before conversion, which suggests a
                 // larger unit than the one the conversion expects. For example, a value of 200 is
                 // converted as 200000.
-                double temp = Math.Round(Units.SpecialConversions(Convert.ToDouble(modulus)*1000, 
+                double temp = Math.Round(Units.SpecialConversions(Convert.ToDouble(modulus, CultureInfo.InvariantCulture)*1000, 
                     csv_units, units, UnitType.Stress, 3), CommonTypesDefinitions.SIGFIGS);
                 this.BoltModulus = temp.ToString();
             }
@@ -95,7 +96,7 @@ namespace LORRAVIA.Manufacturer.SupportLibraries
 
             if (capacity != CommonTypesDefinitions.EMPTY_VALUE)
             {
-                double temp = Math.Round(Units.SpecialConversions(double.Parse(capacity), 
+                double temp = Math.Round(Units.SpecialConversions(double.Parse(capacity, CultureInfo.InvariantCulture), 
                     csv_units, units, UnitType.Force, 3), CommonTypesDefinitions.SIGFIGS);
                 this.Capacity = temp.ToString();
             }

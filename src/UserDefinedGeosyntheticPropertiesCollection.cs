@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.IO;
 using System.Windows;
+using System.Globalization;
 
 namespace LORRAVIA.Manufacturer.SupportLibraries {
      public class UserDefinedGeosyntheticPropertiesCollection : GeosyntheticPropertiesCollection
@@ -295,10 +296,11 @@ namespace LORRAVIA.Manufacturer.SupportLibraries {
                 using (var outputFile = new StreamWriter(Alphaleonis.Win32.Filesystem.File.Create(file_name))) {
                     List<UserDefinedGeosyntheticPropertiesTemplate> geotextiles = GetGeotextilesForFilepath(og_file_name);
                     // The output has 8 comma-separated columns: manufacturer, set, type, strength
-                    // and the four factors. Numbers are formatted with the current culture.
+                    // and the four factors. Numbers are written with a dot whatever the culture, as
+                    // the file is read back.
                     outputFile.WriteLine("Manufacturer, Production Set, Type, Tensile Strength, Creep, Installation, Deterioration, Factor of Safety");
                     foreach (UserDefinedGeosyntheticPropertiesTemplate geotextile in geotextiles) {
-                        outputFile.WriteLine(string.Format("{0},{1},{2},{3},{4},{5},{6},{7}", 
+                        outputFile.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0},{1},{2},{3},{4},{5},{6},{7}", 
                                                geotextile.Manufacturer, geotextile.ProductionSet, geotextile.Type, geotextile.TensileStrength, geotextile.Creep, geotextile.Installation, geotextile.Deterioration, geotextile.FactorOfSafety));
                     }
                     outputFile.Close();

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
+using System.Threading;
 using LORRAVIA;
 using LORRAVIA.Manufacturer.SupportLibraries;
 using Xunit;
@@ -38,6 +40,8 @@ namespace SupportManufacturerLibraries.Tests
             Assert.Equal("0.598", ((CableBoltPropertiesLibraryTemplate)products["Cable Bolt Properties.csv"][0]).CableDiameter);
             EndAnchoredPropertiesLibraryTemplate endAnchored = (EndAnchoredPropertiesLibraryTemplate)products["End Anchored Properties.csv"][0];
             Assert.Equal("19.05", endAnchored.OuterDiameter);
+            Assert.Equal("117.4", endAnchored.AnchorCapacity);
+            Assert.Equal("-", EndAnchoredPropertiesLibraryTemplate.fromCsv(TestRows.Row(34, new Dictionary<int, string> { { 0, "ea-1" }, { 16, "-" } }), SI).AnchorCapacity);
             Assert.Equal("https://www.dywidag-systems.com", endAnchored.ReferenceHyperlink);
             Assert.Equal("25.4", ((GroutedTiebackFullyBondedPropertiesLibraryTemplate)products["Grouted Tieback Properties.csv"][0]).BoltDiameter);
             Assert.Equal("160.136", ((GroutedTiebackFullyBondedPropertiesLibraryTemplate)products["Grouted Dowels_Fully Bonded Properties.csv"][0]).Capacity);
@@ -46,6 +50,23 @@ namespace SupportManufacturerLibraries.Tests
             Assert.Equal("-", nail.InnerDiameter);
             Assert.Equal("107.873", ((SwellexSplitPropertiesLibraryTemplate)products["Swellex Properties.csv"][0]).Capacity);
             Assert.Equal(50.057, ((GeosyntheticPropertiesLibraryTemplate)products["Geosynthetic Properties.csv"][0]).TensileStrength);
+        }
+
+        [Fact]
+        public void DotDecimalsOfTheCataloguesAndLibrariesAreReadAsSuchUnderACommaCulture()
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Assert.Equal("150", SwellexBondPropertiesLibraryTemplate.fromCsv(TestRows.Shipped("Swellex Bond Strength.csv")[0]).Strength);
+                Assert.Equal(19.05, double.Parse(EndAnchoredPropertiesLibraryTemplate.fromCsv(TestRows.Shipped("End Anchored Properties.csv")[0], SI).OuterDiameter));
+                Assert.Equal(1.1, UserDefinedGeosyntheticPropertiesTemplate.fromCsv("Acme,Set 1,Type 1,40,1.1,1.1,1.1,1.5", "library.csv").Creep);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
     }
 }

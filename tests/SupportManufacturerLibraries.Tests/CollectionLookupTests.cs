@@ -46,6 +46,9 @@ namespace SupportManufacturerLibraries.Tests
             Assert.Equal("57", nuts.getWidthAcrossFlats("#10"));
             Assert.Equal("565", nuts.getCapacity("#10"));
             Assert.Null(nuts.getThickness("#12"));
+
+            NutPropertiesCollection.properties = new List<NutPropertiesLibraryTemplate>();
+            Assert.Empty(nuts.GetManufacturer());
         }
 
         [Fact]
@@ -134,6 +137,26 @@ namespace SupportManufacturerLibraries.Tests
             Assert.Equal("8 x 8 x 1 in Plate", ((NutPlateDisplayProperty)new LORRAVIAPropertyGenerator(nail, TestRows.Of(Units.UnitSystem.USCS), null, null, null, eLORRAVIAPropertyTreeFilters.AllAllowed)
                 .GenerateDataGrid().Single(r => r.Label == "Plate Type").SelectedItem)?.Name);
             Assert.Equal(4, regenerated);
+        }
+
+        [Fact]
+        public void SoilNailOffersOnlyItsOwnBarsNutsAndPlatesAndAnUnknownOneKeepsTheBar()
+        {
+            Units uscs = TestRows.Of(Units.UnitSystem.USCS);
+            IEnumerable<string> otherMaker = new[] { "Flange Nut", "Hex Nut" }.Select((nut, i) => TestRows.Row(31, new Dictionary<int, string>
+            {
+                { 0, "sn00010" + i }, { 1, "Con-Tech Systems" }, { 2, "Dywidag Soil Nail" }, { 3, "#8" }, { 5, nut }, { 6, "90" },
+                { 7, "12 x 12 x 1 in Plate" }, { 8, "80" }, { 10, "1.0" }, { 18, "79" }, { 30, "Other reference" }
+            }));
+            GroutedTiebackSoilNailPropertiesCollection nails = TestRows.Filled<GroutedTiebackSoilNailPropertiesCollection, GroutedTiebackSoilNailPropertiesLibraryTemplate>(
+                TestRows.Shipped("Soil Nail Properties (with Nut and Bearing Plate).csv").Concat(otherMaker).Select(v => GroutedTiebackSoilNailPropertiesLibraryTemplate.fromCsv(v, true, uscs)));
+            GroutedTiebackSoilNailPropertyViewModel nail = new GroutedTiebackSoilNailPropertyViewModel(nails.GetTemplate("sn000001"), nails);
+
+            Assert.Equal(new[] { "None", "Hex Nut", "Spherical Hex Nut" }, nail.nutsLocalCopy.Select(n => n.Name));
+            Assert.Equal(new[] { "None", "8 x 8 x 1 in Plate", "10 x 10 x 1 in Plate" }, nail.platesLocalCopy.Select(p => p.Name));
+            Assert.Equal("sn000001", nails.GetGUID("Dywidag-Systems Int.", "Dywidag Soil Nail", "#8", "Flange Nut", "12 x 12 x 1 in Plate"));
+            Assert.Equal(0.0, nails.GetNutCapacity(string.Empty));
+            Assert.Equal(0.0, nails.GetPlateCapacity(string.Empty));
         }
     }
 }
