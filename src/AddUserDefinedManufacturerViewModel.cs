@@ -159,7 +159,7 @@ namespace LORRAVIA.Manufacturer.SupportLibraries
 				// accepted.
 				System.IO.File.OpenRead(dialog.FileName).Close();
 			}
-			catch (IOException)
+			catch (Exception e) when (e is IOException || e is UnauthorizedAccessException)
 			{
 				MessageBox.Show("Could not open file.");
 				return;

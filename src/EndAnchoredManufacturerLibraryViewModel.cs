@@ -139,9 +139,8 @@ namespace LORRAVIA.Manufacturer.SupportLibraries
             }
             else
             {
-                // An unknown key falls back to the default image. UriSource is set without
-                // BeginInit, which is how it stands in this code.
-                image.UriSource = new Uri("pack://application:,,," + image_path + "800x300_default_image.png", UriKind.Absolute);
+                // An unknown key falls back to the default image.
+                image = new BitmapImage(new Uri("pack://application:,,," + image_path + "800x300_default_image.png", UriKind.Absolute));
             }
             ProductImage = image;
             return;

@@ -372,8 +372,7 @@ namespace LORRAVIA.Manufacturer.SupportLibraries
             {
                 return null;
             }
-            // Returns a fresh unset image rather than null when the key exists but both loads fail
-            // to throw.
+            // An unknown key, or a mapped file that fails to load, gives the default image.
             BitmapImage image = new BitmapImage();
             String file_path_name = null;
             if (imageDictionary.TryGetValue(lookup_string, out file_path_name))
@@ -387,7 +386,7 @@ namespace LORRAVIA.Manufacturer.SupportLibraries
                 {
                     try
                     {
-                        image.UriSource = new Uri("pack://application:,,," + image_path + "1100x600_default_image.png", UriKind.Absolute);
+                        image = new BitmapImage(new Uri("pack://application:,,," + image_path + "1100x600_default_image.png", UriKind.Absolute));
                     }
                     catch (Exception)
                     {
@@ -397,7 +396,7 @@ namespace LORRAVIA.Manufacturer.SupportLibraries
             }
             else
             {
-                image.UriSource = new Uri("pack://application:,,," + image_path + "1100x600_default_image.png", UriKind.Absolute);
+                image = new BitmapImage(new Uri("pack://application:,,," + image_path + "1100x600_default_image.png", UriKind.Absolute));
             }
             return image;
         }
@@ -809,7 +808,7 @@ namespace LORRAVIA.Manufacturer.SupportLibraries
             }
             else
             {
-                bitmap.UriSource = new Uri("pack://application:,,," + image_path + "1150x400_default_image.png", UriKind.Absolute);
+                bitmap = new BitmapImage(new Uri("pack://application:,,," + image_path + "1150x400_default_image.png", UriKind.Absolute));
             }
             ProductImage = bitmap;
         }
@@ -825,7 +824,7 @@ namespace LORRAVIA.Manufacturer.SupportLibraries
                 if (SelectedManufacturer.ItemText.Equals("Strata") || SelectedManufacturer.ItemText.Equals(CommonTypesDefinitions.NAUE) || SelectedManufacturer.ItemText.Equals(CommonTypesDefinitions.SYNTEEN))
                 {
                     System.Windows.Controls.Image image = new System.Windows.Controls.Image();
-                    BitmapImage bitmap = new BitmapImage();
+                    BitmapImage bitmap = null;
                     if (SelectedManufacturer.ItemText.Equals("Strata"))
                     {
                         if (production_set.Equals("StrataGrid") && (type.Equals("SG150") || type.Equals("SG200") || type.Equals("SG350")))

@@ -763,15 +763,17 @@ namespace LORRAVIA.Manufacturer.SupportLibraries
 
         /// <summary>
         /// Every non-read-only library is written back to its own path before the dialog closes.
-        /// Write failures are ignored here.
+        /// When one cannot be written, its error is shown and the dialog stays open.
         /// </summary>
         public override void OnOkay(object parameter)
         {
+            bool saved = true;
             foreach(string current_filepath in geo_col.GetNonReadonlyFilepathList())
             {
-                geo_col.WriteLibraryToFile(current_filepath, current_filepath);
+                saved &= geo_col.WriteLibraryToFile(current_filepath, current_filepath);
             }
-            base.OnOkay(parameter);
+            if (saved)
+                base.OnOkay(parameter);
         }
 
         #endregion //dialog window

@@ -498,7 +498,7 @@ namespace LORRAVIA.Manufacturer.SupportLibraries
             }
             else
             {
-                logo.UriSource = new Uri("pack://application:,,,/SupportManufacturerLibraries;component/Icons/geotextiles/1150x400_default_image.png", UriKind.Absolute);
+                logo = new BitmapImage(new Uri("pack://application:,,,/SupportManufacturerLibraries;component/Icons/geotextiles/1150x400_default_image.png", UriKind.Absolute));
             }
 
             if (logo.UriSource != null)
@@ -521,7 +521,7 @@ namespace LORRAVIA.Manufacturer.SupportLibraries
                 }
                 else
                 {
-                    logo2.UriSource = new Uri("pack://application:,,,/SupportManufacturerLibraries;component/Icons/geotextiles/1150x400_default_image.png", UriKind.Absolute);
+                    logo2 = new BitmapImage(new Uri("pack://application:,,,/SupportManufacturerLibraries;component/Icons/geotextiles/1150x400_default_image.png", UriKind.Absolute));
                 }
 
                 if (logo2.UriSource != null)

@@ -63,9 +63,11 @@ namespace LORRAVIA.Manufacturer.SupportLibraries
 
         public override void okayButtonHandler(object sender, RoutedEventArgs args)
         {
-            // The view model commits its edits before the base handler closes the window.
-            viewModel?.OnOkay(null);
-            base.okayButtonHandler(sender, args);
+            // The view model commits its edits and closes the window once they are saved.
+            if (viewModel != null)
+                viewModel.OnOkay(null);
+            else
+                base.okayButtonHandler(sender, args);
         }
     }
 }
